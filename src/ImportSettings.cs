@@ -37,6 +37,8 @@ namespace RDOrcus
           { "enable_exif", "true" },
           { "always_rename", "false" },
           { "extensions", "jpg;jpeg;png;tiff;raw;avi;mpeg;mpg;mp4;flv;mov;webm;"},
+          { "font_size", "14" },
+          { "window_width", "800" },
         };
 
         // Update a specific data entry in the settings file.
@@ -175,8 +177,8 @@ namespace RDOrcus
             // If the item does not exist in the settings data, add it with default value.
             if (!data.ContainsKey(itemName))
             {
-                // itemName must be a key of defaultDic here, or the indexer throws
-                // KeyNotFoundException.
+                // Every option read through its property, view options included, has a default in
+                // defaultDic.
                 data.Add(itemName, defaultDic[itemName]);
                 // This persists the default. The file is then read again, so the value returned is
                 // the one on disk.

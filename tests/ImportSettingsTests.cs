@@ -35,6 +35,8 @@ namespace RDOrcus.Tests
             Assert.Equal("DCIM", ImportSettings.source_path);
             Assert.True(ImportSettings.is_copy);
             Assert.False(ImportSettings.is_overwrite);
+            Assert.Equal(14, ImportSettings.font_size);
+            Assert.Equal(800, ImportSettings.window_width);
             Assert.True(File.Exists(settingsFile));
         }
 
@@ -42,9 +44,11 @@ namespace RDOrcus.Tests
         public void ChangedOptionsReadBackAndOthersStay()
         {
             ImportSettings.is_copy = false;
+            ImportSettings.window_width = 1024.5;
             ImportSettings.UpdateData(new KeyValuePair<string, string>("dest_path", "/tmp/photos"));
 
             Assert.False(ImportSettings.is_copy);
+            Assert.Equal(1024.5, ImportSettings.window_width);
             Assert.Equal("/tmp/photos", ImportSettings.dest_path);
             Assert.Equal("DCIM", ImportSettings.source_path);
         }

@@ -16,10 +16,11 @@ namespace RDOrcus.Tests
         static readonly string configDir = Path.Combine(Path.GetTempPath(), "rdorcus-tests-" + Guid.NewGuid());
         static readonly string settingsFile = Path.Combine(configDir, "RDOrcus", "settings.json");
 
-        // .NET on Linux takes the application-data folder from XDG_CONFIG_HOME, if that folder exists.
+        // .NET on Linux takes the application-data folder from XDG_CONFIG_HOME, if that folder exists;
+        // the settings folder inside it is made too, for the tests that write the file by hand.
         static ImportSettingsTests()
         {
-            Directory.CreateDirectory(configDir);
+            Directory.CreateDirectory(Path.GetDirectoryName(settingsFile)!);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configDir);
         }
 
@@ -66,7 +67,6 @@ namespace RDOrcus.Tests
         [Fact]
         public void OlderFileGetsMissingOptionSaved()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(settingsFile)!);
             File.WriteAllText(settingsFile, "{\"source_path\": \"PHOTOS\"}");
 
             Assert.True(ImportSettings.open_after);
@@ -78,7 +78,6 @@ namespace RDOrcus.Tests
         [Fact]
         public void EmptyFileIsLeftEmptyAndReadsAsEmptyText()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(settingsFile)!);
             File.WriteAllText(settingsFile, "");
 
             ImportSettings.UpdateData(new KeyValuePair<string, string>("dest_path", "/tmp/photos"));

@@ -93,7 +93,7 @@ namespace RDOrcus
             }
 
             // Write the dictionary to the JSON file.
-            using var stream = new FileStream(jsonfile, FileMode.Create, FileAccess.Write);
+            using (var stream = new FileStream(jsonfile, FileMode.Create, FileAccess.Write))
             {
                 // FileMode.Create truncates an existing file, so the whole dictionary is rewritten
                 // on every save.
